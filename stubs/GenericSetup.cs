@@ -1,4 +1,4 @@
-// Stand-in for the setup framework (GenericSetup) that loads the page handlers; only the members they call.
+// Stand-in for the setup framework (GenericSetup) that loads the page handlers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -113,16 +113,7 @@ namespace GenericSetup.EventHandlers
 
         private bool Answer(IViewState vs, SciterValue asyncSenderCallback)
         {
-            CustomSciterHost.InvokePost(() =>
-            {
-                var eventResult = new EventResult()
-                {
-                    Succeed = true,
-                    ViewState = vs,
-                };
-
-                asyncSenderCallback.Call(new SciterValue(JsonConvert.SerializeObject(eventResult)));
-            });
+            CustomSciterHost.InvokePost(() => asyncSenderCallback.Call(new SciterValue(JsonConvert.SerializeObject(new EventResult { Succeed = true, ViewState = vs }))));
             return true;
         }
     }
