@@ -42,7 +42,7 @@ namespace JDownloader.EventHandlers
 
         public override bool Run(SenderArgs senderArgs, string viewState, SciterValue asyncSenderCallback)
         {
-            ViewState vs = default(ViewState);
+            ViewState vs = null;
             if (!string.IsNullOrEmpty(viewState))
             {
                 var jsonSettings = new JsonSerializerSettings
