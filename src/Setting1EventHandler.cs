@@ -88,15 +88,13 @@ namespace JDownloader.EventHandlers
 
         public override bool OnGoBack(SenderArgs senderArgs, IViewState vs, SciterValue asyncSenderCallback)
         {
-            var viewState = (ViewState)vs;
-            _viewState = viewState;          
+            _viewState = (ViewState)vs;
             return GoBack(senderArgs, vs, asyncSenderCallback);
         }
 
         public override bool OnGoNext(SenderArgs senderArgs, IViewState vs, SciterValue asyncSenderCallback)
         {
-            var viewState = (ViewState)vs;
-            _viewState = viewState;
+            _viewState = (ViewState)vs;
             BeforeGoingNextPage(vs);
             return GoNext(senderArgs, vs, asyncSenderCallback);
         }
