@@ -68,9 +68,10 @@ namespace JDownloader.EventHandlers
 
             foreach (var item in _viewState.Controls)
             {
-                ((DOMBase)item.Value).Html = string.IsNullOrEmpty(((DOMBase)item.Value).Html) ? "" : BundleResourceManager.ReplaceElementText(((DOMBase)item.Value).Html);
-                ((DOMBase)item.Value).Value = string.IsNullOrEmpty(((DOMBase)item.Value).Value) ? "" : BundleResourceManager.ReplaceElementText(((DOMBase)item.Value).Value);
-                ((DOMBase)item.Value).Class = string.IsNullOrEmpty(((DOMBase)item.Value).Class) ? "" : BundleResourceManager.ReplaceElementText(((DOMBase)item.Value).Class);
+                var control = (DOMBase)item.Value;
+                control.Html = string.IsNullOrEmpty(control.Html) ? "" : BundleResourceManager.ReplaceElementText(control.Html);
+                control.Value = string.IsNullOrEmpty(control.Value) ? "" : BundleResourceManager.ReplaceElementText(control.Value);
+                control.Class = string.IsNullOrEmpty(control.Class) ? "" : BundleResourceManager.ReplaceElementText(control.Class);
             }
 
             CustomSciterHost.InvokePost(() =>
